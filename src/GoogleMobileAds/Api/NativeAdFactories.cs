@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api
+{
+    public enum NativeAdType { CustomTemplate }
+
+    /// <summary>
+    /// Unknown comes first, so it is the default value of Gender.
+    /// </summary>
+    public enum Gender { Unknown, Male, Female }
+}
