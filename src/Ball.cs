@@ -55,7 +55,7 @@ public class Ball : MonoBehaviour
 		speed *= speedMultiplier;
 	}
 
-	public void SetSprite (int id, bool bomb)
+	public void SetSprite (int id, bool bomb = false)
 	{
 		if (!bomb) {
 			sprRend.sprite = listSprites [id];

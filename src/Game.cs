@@ -144,8 +144,9 @@ public class Game : MonoBehaviour
         scrviewLevel.onDragStarted += OnFinishCenter;
         centerCard.onCenter += OnCenterCard;
 
-        // Assigning each count to itself runs the setters, filling the card labels from saved
-        // values.
+        // Assigning each count to itself runs the setters, filling the coin and card labels from
+        // saved values.
+        Coin = Coin;
         SkipBallCount = SkipBallCount;
         SlowCount = SlowCount;
         PassLevelCount = PassLevelCount;

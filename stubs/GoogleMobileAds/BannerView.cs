@@ -1,0 +1,71 @@
+// Stand-in for Google Mobile Ads (AdMob): a banner that loads at once when asked and is shown or
+// hidden; nothing is displayed.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public class AdSize
+	{
+		public static readonly AdSize SmartBanner = new AdSize ();
+	}
+
+	public enum AdPosition
+	{
+		Top,
+		Bottom,
+	}
+
+	public class AdRequest
+	{
+		public class Builder
+		{
+			public AdRequest Build ()
+			{
+				return new AdRequest ();
+			}
+		}
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message;
+	}
+
+	public class CustomNativeEventArgs : EventArgs
+	{
+	}
+
+	public class BannerView
+	{
+		string adUnitId;
+		AdPosition position;
+		public bool shown;
+
+		public event EventHandler<EventArgs> OnAdLoaded;
+
+		public BannerView (string adUnitId, AdSize adSize, AdPosition position)
+		{
+			this.adUnitId = adUnitId;
+			this.position = position;
+		}
+
+		public void LoadAd (AdRequest request)
+		{
+			Debug.Log ("BannerView: " + adUnitId + " loaded");
+			OnAdLoaded?.Invoke (this, EventArgs.Empty);
+		}
+
+		public void Show ()
+		{
+			shown = true;
+			Debug.Log ("BannerView: shown at " + position);
+		}
+
+		public void Hide ()
+		{
+			shown = false;
+			Debug.Log ("BannerView: hidden");
+		}
+	}
+}
