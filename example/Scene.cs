@@ -225,10 +225,6 @@ public static class Scene
 		game.pauseDailog = Go ("Pause Dialog", p, false);
 		game.dialogPause = Tweens (Go ("Dialog", game.pauseDailog.transform));
 		Label ("Title", game.dialogPause.transform, "PAUSED");
-		game.sprSound2 = Sprite ("Sound", game.dialogPause.transform);
-		game.lbSound2 = Label ("State", game.sprSound2.transform);
-		game.sprMusic2 = Sprite ("Music", game.dialogPause.transform);
-		game.lbMusic2 = Label ("State", game.sprMusic2.transform);
 		Label ("Resume", game.dialogPause.transform, "RESUME");
 	}
 
@@ -288,6 +284,10 @@ public static class Scene
 		game.lbSound1 = Label ("State", game.sprSound1.transform);
 		game.sprMusic1 = Sprite ("Music", game.dialogOptions.transform);
 		game.lbMusic1 = Label ("State", game.sprMusic1.transform);
+		game.sprSound2 = Sprite ("Knob", game.sprSound1.transform);
+		game.lbSound2 = Label ("State", game.sprSound2.transform);
+		game.sprMusic2 = Sprite ("Knob", game.sprMusic1.transform);
+		game.lbMusic2 = Label ("State", game.sprMusic2.transform);
 		Label ("Close", game.dialogOptions.transform, "CLOSE");
 	}
 

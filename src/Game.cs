@@ -1070,16 +1070,25 @@ public class Game : MonoBehaviour
     void ShowResult(bool isHighScore, float levelTime)
     {
         int coinGain = 0;
+        Level[] playchapter = null;
+        switch (playingChapter)
+        {
+            case 0:
+                playchapter = casualLevelList;
+                break;
+            case 1:
+                playchapter = advancedLevelList;
+                break;
+        }
         if (done)
         {
-            // The full reward is given only for the newest unlocked casual level, and
-            // CasualBestLevel is never increased past the last index. This checks CasualBestLevel
-            // even when the advanced chapter is played.
-            if (currentLevel.levelID == CasualBestLevel)
+            // The full reward is given only for the newest unlocked level of the played chapter,
+            // and its best level is never increased past the chapter's last index.
+            if (currentLevel.levelID == PlayingBestLevel)
             {
-                if (CasualBestLevel < casualLevelList.Length - 1)
+                if (PlayingBestLevel < playchapter.Length - 1)
                 {
-                    CasualBestLevel++;
+                    PlayingBestLevel++;
                 }
                 // Roughly 80 to 117 coins: first 90..108, then that value from -10 to +9.
                 coinGain = UnityEngine.Random.Range(90, 109);
@@ -1110,16 +1119,6 @@ public class Game : MonoBehaviour
         iconCoin.enabled = done;
         groupDone.SetActive(done);
         groupFail.SetActive(!done);
-        Level[] playchapter = null;
-        switch (playingChapter)
-        {
-            case 0:
-                playchapter = casualLevelList;
-                break;
-            case 1:
-                playchapter = advancedLevelList;
-                break;
-        }
         buttonShare.SetActive(done);
         // Next is shown only when a level with a higher id remains in the current chapter.
         buttonNext.SetActive(done && currentLevel.levelID < playchapter[playchapter.Length - 1].levelID);
@@ -1262,6 +1261,19 @@ public class Game : MonoBehaviour
         set
         {
             PlayerPrefs.SetInt("AdvancedBestLevel", value);
+        }
+    }
+    // The best level of the chapter being played.
+    public int PlayingBestLevel
+    {
+        get
+        {
+            return playingChapter == 0 ? CasualBestLevel : AdvancedBestLevel;
+        }
+        set
+        {
+            if (playingChapter == 0) CasualBestLevel = value;
+            else AdvancedBestLevel = value;
         }
     }
     public int UsingBall

@@ -24,9 +24,9 @@ public class LevelSelectItem : MonoBehaviour {
 		this.iconMap.gameObject.SetActive (unlocked);
 		if(unlocked)
 		{
-			// Only the best reached level shows as current. Every other unlocked level shows
-			// PASSED.
-			if(this.levelID == game.CasualBestLevel)
+			// Only the best reached level of the chapter shows as current. Every other unlocked
+			// level shows PASSED.
+			if(this.levelID == game.PlayingBestLevel)
 			{
 				sprBG.spriteName = "Bang chon level";
 				lbPassed.text = string.Empty;
