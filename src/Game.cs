@@ -1209,6 +1209,7 @@ public class Game : MonoBehaviour
     void RestorePurchase()
     {
         print("restore purchase");
+        PurchaseInappHandler.mInstance.restorepurchase();
     }
     public void ShowCoin()
     {
