@@ -175,7 +175,7 @@ namespace UnityEngine
 
 		public static float Range (float min, float max)
 		{
-			return min + (float)random.NextDouble () * (max - min);
+			return min + random.Next ((1 << 24) + 1) / (float)(1 << 24) * (max - min);
 		}
 	}
 
