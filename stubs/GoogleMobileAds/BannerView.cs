@@ -12,7 +12,6 @@ namespace GoogleMobileAds.Api
 
 	public enum AdPosition
 	{
-		Top,
 		Bottom,
 	}
 
@@ -29,7 +28,6 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message;
 	}
 
 	public class CustomNativeEventArgs : EventArgs
@@ -40,7 +38,6 @@ namespace GoogleMobileAds.Api
 	{
 		string adUnitId;
 		AdPosition position;
-		public bool shown;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 
@@ -58,13 +55,11 @@ namespace GoogleMobileAds.Api
 
 		public void Show ()
 		{
-			shown = true;
 			Debug.Log ("BannerView: shown at " + position);
 		}
 
 		public void Hide ()
 		{
-			shown = false;
 			Debug.Log ("BannerView: hidden");
 		}
 	}

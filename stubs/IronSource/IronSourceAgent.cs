@@ -109,8 +109,6 @@ public class IronSourcePlacement
 
 public class IronSourceError
 {
-	public int code;
-	public string description;
 }
 
 public static class IronSourceEvents

@@ -9,14 +9,10 @@ namespace OnePF
 	public enum OptionsVerifyMode
 	{
 		VERIFY_EVERYTHING,
-		VERIFY_ONLY_KNOWN,
-		VERIFY_SKIP,
 	}
 
 	public enum SearchStrategy
 	{
-		INSTALLER,
-		BEST_FIT,
 		INSTALLER_THEN_BEST_FIT,
 	}
 
