@@ -30,26 +30,45 @@ public static class Program
 		Engine.Frame ();
 	}
 
+	// A line it can't read gets a short message, and no frame runs.
 	public static void Do (string line)
 	{
 		string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
 		string arg = words.Length > 1 ? words [1] : null;
+		int n = 0;
+		if (arg != null && words [0] != "wait" && words [0] != "key" && !int.TryParse (arg, out n)) {
+			Console.WriteLine (arg + " is not a number");
+			return;
+		}
 		switch (words [0]) {
 		case "wait":
-			Engine.Run (float.Parse (arg, CultureInfo.InvariantCulture));
+			if (!float.TryParse (arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) {
+				Console.WriteLine ("wait takes seconds");
+				return;
+			}
+			Engine.Run (seconds);
 			break;
 		case "key":
+			if (arg == null || !Enum.IsDefined (typeof (KeyCode), arg)) {
+				Console.WriteLine ("no key " + arg);
+				return;
+			}
 			Engine.Press (Enum.Parse<KeyCode> (arg));
 			break;
 		case "chapter":
 		case "level":
 		case "ball":
-			Scene.Item (words [0], int.Parse (arg)).SendMessage ("ClickItem");
+			GameObject item = arg == null ? null : Scene.Item (words [0], n);
+			if (item == null) {
+				Console.WriteLine ("no " + line + " on the screen");
+				return;
+			}
+			item.SendMessage ("ClickItem");
 			break;
 		default:
-			Press (words [0], arg == null ? null : (object)int.Parse (arg));
+			Press (words [0], arg == null ? null : (object)n);
 			break;
 		}
 		Engine.Frame ();

@@ -1,6 +1,7 @@
 // The host's part: builds, in its plainest form, what the game's scene holds (the UI root with every
 // panel, the game's scripts, the prefabs and the data). Art is blank: sprites and clips are named
 // placeholders.
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -20,14 +21,14 @@ public static class Scene
 		Engine.Load (root);
 	}
 
-	// The N-th chapter item, level item or shop ball.
+	// The N-th chapter item, level item or shop ball, when it is on the screen; else null.
 	public static GameObject Item (string kind, int n)
 	{
-		if (kind == "chapter")
-			return game.chapterItems [n].gameObject;
-		if (kind == "ball")
-			return game.ballItems [n].gameObject;
-		return ((List<LevelSelectItem>)Get (game, "levelItems")) [n].gameObject;
+		IList items = kind == "chapter" ? game.chapterItems : kind == "ball" ? game.ballItems : (IList)Get (game, "levelItems");
+		if (items == null || n < 0 || n >= items.Count)
+			return null;
+		GameObject item = ((Component)items [n]).gameObject;
+		return item.activeInHierarchy ? item : null;
 	}
 
 	public static object Get (object target, string field)

@@ -340,13 +340,13 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one ball per path; a path id already used in this loop is passed with a skip card
-    /// instead of a second ball.
+    /// Adds one ball per path until the level can take no more; a path id already used in this
+    /// loop is passed with a skip card instead of a second ball.
     /// </summary>
     public void AddBallToInstantWin()
     {
         List<int> passedids = new List<int>();
-        for (int i = 0; i < currentLevel.PathIDSCount; i++)
+        for (int i = 0; i < currentLevel.PathIDSCount && currentLevel.canAddMoreBall; i++)
         {
             if (passedids.Contains(currentLevel.pathids[currentLevel.CurrentPathOrderID]))
             {

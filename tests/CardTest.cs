@@ -15,9 +15,10 @@ public class CardTest : GameTest
 	}
 
 	[Fact]
-	public void PassLevelCardWinsAtOnce ()
+	public void PassLevelCardWinsAtOnceAfterAPlacedBall ()
 	{
-		Do ("usePassLevelCard");
+		Do ("TouchToAddBall", "usePassLevelCard");
+		Assert.DoesNotContain ("Exception", log.ToString ());
 		Assert.Equal ("0", Text ("Playing/Cards/Pass Level"));
 		Assert.Equal ("0", Text ("Menu/Main/Pass Level Cards"));
 		Assert.Equal ("GREAT!", game.lbDoneOrNot.text);
