@@ -62,7 +62,7 @@ public static class Program
 		case "ball":
 			GameObject item = arg == null ? null : Scene.Item (words [0], n);
 			if (item == null) {
-				Console.WriteLine ("no " + line + " on the screen");
+				Console.WriteLine ("no " + words [0] + " " + arg + " on screen");
 				return;
 			}
 			item.SendMessage ("ClickItem");
@@ -74,24 +74,28 @@ public static class Program
 		Engine.Frame ();
 	}
 
-	// The button that calls this method: the first scene script that has it.
+	// The button on the screen that calls this handler (with this argument, if given) is pressed.
 	static void Press (string method, object value)
 	{
-		foreach (MonoBehaviour script in Scene.scripts) {
-			if (Engine.Method (script.GetType (), method) != null) {
-				script.gameObject.SendMessage (method, value);
+		foreach (var b in Scene.buttons) {
+			if (b.method == method && (value == null || value.Equals (b.arg)) && b.button.activeInHierarchy) {
+				b.script.gameObject.SendMessage (method, b.arg);
 				return;
 			}
 		}
-		Console.WriteLine ("no button calls " + method);
+		Console.WriteLine ("no button on screen calls " + method + (value == null ? "" : " " + value));
 	}
 
-	// Each active label as `path: text`, each active sprite as `path [sprite]`; clear ones are left out.
+	// Each active label as `path: text`, each active sprite as `path [sprite]` (clear ones are left
+	// out), then each ball in play as `Ball [sprite] (x, y, z)`.
 	public static void Print ()
 	{
 		Console.WriteLine ("--");
 		foreach (Transform child in Scene.root.transform)
 			Print (child, child.name);
+		foreach (Ball ball in Scene.game.playingBallList)
+			if (ball != null)
+				Console.WriteLine ("Ball [" + ball.sprRend.sprite.name + "] " + ball.transform.position);
 	}
 
 	static void Print (Transform t, string path)

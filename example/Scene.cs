@@ -11,7 +11,9 @@ public static class Scene
 	public static GameObject root;
 	public static Game game;
 	public static DailyBonus daily;
-	public static MonoBehaviour[] scripts;
+	// Each button: the object the player presses, and the handler it calls on its script (with its
+	// argument), as the game's NGUI buttons do.
+	public static List<(GameObject button, MonoBehaviour script, string method, object arg)> buttons;
 
 	static readonly string[] ballNames = { "Ball 1", "Ball 2", "Carrot", "Ring", "Smile", "Basketball", "Diamond", "Star", "Billard", "Balloon", "WC", "Heart" };
 
@@ -69,6 +71,13 @@ public static class Scene
 		return s;
 	}
 
+	// Ties the object to the handler it calls when pressed; the script is the Game unless named.
+	static T Tie<T> (T c, string method, object arg = null, MonoBehaviour script = null) where T : Component
+	{
+		buttons.Add ((c.gameObject, script ?? game, method, arg));
+		return c;
+	}
+
 	// A TweenScale and a TweenAlpha, waiting to be played.
 	static GameObject Tweens (GameObject go)
 	{
@@ -85,6 +94,7 @@ public static class Scene
 	static GameObject Build ()
 	{
 		GameObject ui = new GameObject ("UI Root");
+		buttons = new List<(GameObject, MonoBehaviour, string, object)> ();
 		Transform r = ui.transform;
 		GameObject gameObject = Go ("Game", r);
 		game = gameObject.AddComponent<Game> ();
@@ -96,7 +106,8 @@ public static class Scene
 		game.victoryClip = Clip ("Victory", 2);
 		game.buttonClickClip = Clip ("Click", 0.2f);
 		daily = Add<DailyBonus> ("Daily Bonus", r);
-		scripts = new MonoBehaviour[] { game, daily, Add<ShowAdmob> ("Ads", r), Add<PurchaseInappHandler> ("Billing", r) };
+		Add<ShowAdmob> ("Ads", r);
+		Add<PurchaseInappHandler> ("Billing", r);
 		game.casualAtlas = Add<UIAtlas> ("Casual Atlas", r);
 		game.advanceAtlas = Add<UIAtlas> ("Advanced Atlas", r);
 
@@ -112,15 +123,15 @@ public static class Scene
 
 		game.ratePanel = Go ("Rate", r, false);
 		Label ("Ask", game.ratePanel.transform, "Enjoying the game? Rate it for 500 coins!");
-		Label ("Rate Now", game.ratePanel.transform, "RATE NOW");
-		Label ("Later", game.ratePanel.transform, "LATER");
-		Label ("Never", game.ratePanel.transform, "NEVER");
+		Tie (Label ("Rate Now", game.ratePanel.transform, "RATE NOW"), "RateNow");
+		Tie (Label ("Later", game.ratePanel.transform, "LATER"), "Later");
+		Tie (Label ("Never", game.ratePanel.transform, "NEVER"), "Never");
 
 		game.removeAdsObject = Go ("Remove Ads", r, false);
 		game.removeAdsDialog = Tweens (Go ("Dialog", game.removeAdsObject.transform));
 		Label ("Ask", game.removeAdsDialog.transform, "Remove all ads for $3.99?");
-		Label ("Confirm", game.removeAdsDialog.transform, "BUY");
-		Label ("Close", game.removeAdsDialog.transform, "CLOSE");
+		Tie (Label ("Confirm", game.removeAdsDialog.transform, "BUY"), "ConfirmRemove");
+		Tie (Label ("Close", game.removeAdsDialog.transform, "CLOSE"), "HidePanelRemoveAds");
 
 		game.coins = new TweenPosition[3];
 		GameObject coins = Go ("Flying Coins", r);
@@ -150,10 +161,6 @@ public static class Scene
 		bomb.preDefinedTransform = new Transform[] { bomb.paths [2].transform.GetChild (0) };
 		Set (game, "advancedLevelList", new Level[] { bomb, MakeLevel (1, 1, new[] { 0, 1, 2 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2)) });
 
-		BallData[] ballList = new BallData[ballNames.Length];
-		for (int i = 0; i < ballList.Length; i++)
-			ballList [i] = new BallData { id = i, name = ballNames [i], priceCoin = 300 * i, priceInapp = 0.99f, priceVideo = 2 + i / 2, radius = 0.25f, speed = 2 };
-		Set (game, "ballList", ballList);
 		Set (game, "chapterList", new ChapterData[] {
 			new ChapterData { id = 0, chapterName = "Casual" },
 			new ChapterData { id = 1, chapterName = "Advanced" },
@@ -169,17 +176,17 @@ public static class Scene
 		Set (game, "menuObject", main.gameObject);
 		daily.outmenuGame = main.gameObject;
 		game.gridMenu = Add<UIGrid> ("Buttons", main);
-		Label ("Play", game.gridMenu.transform, "PLAY");
-		Label ("Shop", game.gridMenu.transform, "SHOP");
-		Label ("Setting", game.gridMenu.transform, "SETTING");
-		game.objectButtonNoAds = Label ("No Ads", game.gridMenu.transform, "NO ADS").gameObject;
-		Label ("Rate", game.gridMenu.transform, "RATE");
-		Label ("More Games", game.gridMenu.transform, "MORE GAMES");
-		Label ("Restore", game.gridMenu.transform, "RESTORE");
+		Tie (Label ("Play", game.gridMenu.transform, "PLAY"), "ClickPlay");
+		Tie (Label ("Shop", game.gridMenu.transform, "SHOP"), "ClickShop");
+		Tie (Label ("Setting", game.gridMenu.transform, "SETTING"), "ClickSetting");
+		game.objectButtonNoAds = Tie (Label ("No Ads", game.gridMenu.transform, "NO ADS"), "ShowPanelRemoveAds").gameObject;
+		Tie (Label ("Rate", game.gridMenu.transform, "RATE"), "ClickRate");
+		Tie (Label ("More Games", game.gridMenu.transform, "MORE GAMES"), "ClickMoreGames");
+		Tie (Label ("Restore", game.gridMenu.transform, "RESTORE"), "RestorePurchase");
 		game.menuEffect = Add<ParticleSystem> ("Effect", main);
-		game.skipballLabels = new UILabel[] { Label ("Skip Ball Cards", main), null };
-		game.slowballLabels = new UILabel[] { Label ("Slow Cards", main), null };
-		game.passlevelLabels = new UILabel[] { Label ("Pass Level Cards", main), null };
+		game.skipballLabels = new UILabel[] { Tie (Label ("Skip Ball Cards", main), "ShowCardPanel"), null };
+		game.slowballLabels = new UILabel[] { Tie (Label ("Slow Cards", main), "ShowCardPanel"), null };
+		game.passlevelLabels = new UILabel[] { Tie (Label ("Pass Level Cards", main), "ShowCardPanel"), null };
 
 		GameObject chapters = Go ("Chapters", game.menuPanel.transform, false);
 		Set (game, "selectChapterObject", chapters);
@@ -192,18 +199,20 @@ public static class Scene
 			item.lbprogress = Label ("Progress", item.transform);
 			game.chapterItems.Add (item);
 		}
+		Tie (Label ("Back", chapters.transform, "BACK"), "ClickShowOutMenu");
 
 		GameObject levels = Go ("Levels", game.menuPanel.transform, false);
 		Set (game, "selectLevelObject", levels);
 		game.scrviewLevel = Add<UIScrollView> ("Grid", levels.transform);
 		game.grdLevel = game.scrviewLevel.gameObject.AddComponent<UIGrid> ();
 		game.scrviewLevel.gameObject.AddComponent<UICenterOnChild> ();
-		Label ("Back", levels.transform, "BACK");
+		Tie (Label ("Back", levels.transform, "BACK"), "ClickPlay");
 	}
 
 	static void BuildPlaying (Transform r)
 	{
 		game.playingPanel = Go ("Playing", r, false);
+		Tie (game.playingPanel.transform, "TouchToAddBall");
 		Transform p = game.playingPanel.transform;
 		game.lbCurrentLevel = Label ("Level", p);
 		game.lbCount = Label ("Count", p);
@@ -218,15 +227,18 @@ public static class Scene
 			Sprite ("Skipped", game.balls [i].transform, "Skip mark", false);
 		}
 		Transform cards = Go ("Cards", p).transform;
-		game.skipballLabels [1] = Label ("Skip Ball", cards);
-		game.slowballLabels [1] = Label ("Slow", cards);
-		game.passlevelLabels [1] = Label ("Pass Level", cards);
-		Label ("Pause", p, "PAUSE");
+		game.skipballLabels [1] = Tie (Label ("Skip Ball", cards), "useSkipBallCard");
+		game.slowballLabels [1] = Tie (Label ("Slow", cards), "useSlowCard");
+		game.passlevelLabels [1] = Tie (Label ("Pass Level", cards), "usePassLevelCard");
+		Tie (Label ("Pause", p, "PAUSE"), "PauseGame");
 
 		game.pauseDailog = Go ("Pause Dialog", p, false);
 		game.dialogPause = Tweens (Go ("Dialog", game.pauseDailog.transform));
 		Label ("Title", game.dialogPause.transform, "PAUSED");
-		Label ("Resume", game.dialogPause.transform, "RESUME");
+		Tie (Label ("Resume", game.dialogPause.transform, "RESUME"), "ResumeGame");
+		Tie (Label ("Replay", game.dialogPause.transform, "REPLAY"), "Replay");
+		Tie (Label ("Levels", game.dialogPause.transform, "LEVELS"), "ClickShowLevel");
+		Tie (Label ("Home", game.dialogPause.transform, "HOME"), "ClickShowMenu");
 	}
 
 	static void BuildEnd (Transform r)
@@ -242,15 +254,20 @@ public static class Scene
 		game.highScoreTween.gameObject.AddComponent<UISprite> ().spriteName = "High score";
 		game.grdButtonEnd = Add<UIGrid> ("Buttons", e);
 		game.groupDone = Go ("Done", game.grdButtonEnd.transform);
-		game.buttonNext = Label ("Next", game.groupDone.transform, "NEXT").gameObject;
-		game.buttonShare = Label ("Share", game.groupDone.transform, "SHARE").gameObject;
+		game.buttonNext = Tie (Label ("Next", game.groupDone.transform, "NEXT"), "NextLevel").gameObject;
+		game.buttonShare = Tie (Label ("Share", game.groupDone.transform, "SHARE"), "ShareFacebook").gameObject;
+		Tie (Label ("Screenshot", game.groupDone.transform, "SCREENSHOT"), "TakeScreenShot");
 		game.groupFail = Go ("Fail", game.grdButtonEnd.transform);
-		game.buttonReplay = Label ("Replay", game.groupFail.transform, "REPLAY").gameObject;
-		Label ("Levels", game.grdButtonEnd.transform, "LEVELS");
+		game.buttonReplay = Tie (Label ("Replay", game.groupFail.transform, "REPLAY"), "Replay").gameObject;
+		Tie (Label ("Levels", game.grdButtonEnd.transform, "LEVELS"), "ClickShowLevel");
 	}
 
 	static void BuildShop (Transform r)
 	{
+		BallData[] ballList = new BallData[ballNames.Length];
+		for (int i = 0; i < ballList.Length; i++)
+			ballList [i] = new BallData { id = i, name = ballNames [i], priceCoin = 300 * i, priceInapp = 0.99f, priceVideo = 2 + i / 2, radius = 0.25f, speed = 2 };
+		Set (game, "ballList", ballList);
 		game.shopObject = Go ("Shop", r, false);
 		Transform s = game.shopObject.transform;
 		game.scrviewShop = Add<UIScrollView> ("Grid", s);
@@ -261,35 +278,39 @@ public static class Scene
 			Set (item, "sprBG", Sprite ("Background", item.transform));
 			Set (item, "sprIcon", Sprite ("Icon", item.transform));
 			Set (item, "sprIconLock", Sprite ("Locked Icon", item.transform));
-			Set (item, "locker", Sprite ("Lock", item.transform, "Lock").gameObject);
+			Transform locker = Sprite ("Lock", item.transform, "Lock").transform;
+			Set (item, "locker", locker.gameObject);
+			Tie (Label ("Buy", locker, "BUY " + ballList [i].priceCoin), "BuyBall", i);
+			Tie (Label ("Video", locker, ballList [i].priceVideo + " VIDEOS"), "WatchVideoBall", i);
 			Set (item, "lbName", Label ("Name", item.transform));
 			Set (item, "lbUse", Label ("Use", item.transform));
 			game.ballItems.Add (item);
 		}
 		game.groupBuy = Go ("Buy", s);
-		Label ("Random Ball", game.groupBuy.transform, "RANDOM BALL 2000");
-		game.lbVideoWatched = Label ("Videos", game.groupBuy.transform);
-		game.backButton = Label ("Back", s, "BACK").gameObject;
+		Tie (Label ("Random Ball", game.groupBuy.transform, "RANDOM BALL 2000"), "UseCoinGetRandomBall");
+		game.lbVideoWatched = Tie (Label ("Videos", game.groupBuy.transform), "UseVideoGetRandomBall");
+		game.backButton = Tie (Label ("Back", s, "BACK"), "ClickShowMenu").gameObject;
 
 		game.unlockDialog = Go ("Unlock", r, false);
 		game.dialogCongrat = Tweens (Go ("Dialog", game.unlockDialog.transform));
 		game.sprBall = Sprite ("Ball", game.dialogCongrat.transform);
 		game.lbDescUnlock = Label ("Description", game.dialogCongrat.transform);
+		Tie (Label ("OK", game.dialogCongrat.transform, "OK"), "HideUnlockDialog");
 	}
 
 	static void BuildSettings (Transform r)
 	{
 		game.settingObject = Go ("Settings", r, false);
 		game.dialogOptions = Tweens (Go ("Dialog", game.settingObject.transform));
-		game.sprSound1 = Sprite ("Sound", game.dialogOptions.transform);
+		game.sprSound1 = Tie (Sprite ("Sound", game.dialogOptions.transform), "ClickSound");
 		game.lbSound1 = Label ("State", game.sprSound1.transform);
-		game.sprMusic1 = Sprite ("Music", game.dialogOptions.transform);
+		game.sprMusic1 = Tie (Sprite ("Music", game.dialogOptions.transform), "ClickMusic");
 		game.lbMusic1 = Label ("State", game.sprMusic1.transform);
 		game.sprSound2 = Sprite ("Knob", game.sprSound1.transform);
 		game.lbSound2 = Label ("State", game.sprSound2.transform);
 		game.sprMusic2 = Sprite ("Knob", game.sprMusic1.transform);
 		game.lbMusic2 = Label ("State", game.sprMusic2.transform);
-		Label ("Close", game.dialogOptions.transform, "CLOSE");
+		Tie (Label ("Close", game.dialogOptions.transform, "CLOSE"), "ClickShowMenu");
 	}
 
 	static void BuildCards (Transform r)
@@ -313,8 +334,8 @@ public static class Scene
 		game.lbNameCard = Label ("Name", game.cardPanel.transform);
 		game.lbDescCard = Label ("Description", game.cardPanel.transform);
 		game.lbPriceCard = Label ("Price", game.cardPanel.transform);
-		Label ("Buy", game.cardPanel.transform, "BUY");
-		Label ("Close", game.cardPanel.transform, "CLOSE");
+		Tie (Label ("Buy", game.cardPanel.transform, "BUY"), "BuyCard");
+		Tie (Label ("Close", game.cardPanel.transform, "CLOSE"), "HideCardPanel");
 	}
 
 	static void BuildDaily (Transform r)
@@ -331,7 +352,7 @@ public static class Scene
 			Label ("Day", day, "Day " + (i + 1));
 			daily.dailyItems [i] = day;
 		}
-		daily.collectButton = Label ("Collect", daily.dialogDaily.transform, "COLLECT").gameObject;
+		daily.collectButton = Tie (Label ("Collect", daily.dialogDaily.transform, "COLLECT"), "CollectPrize", null, daily).gameObject;
 	}
 
 	static LevelSelectItem LevelItemPrefab ()

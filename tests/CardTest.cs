@@ -51,7 +51,7 @@ public class CardTest : GameTest
 		Vector3 start = ball.transform.position;
 		Do ("wait 0.2");
 		float slow = Vector3.Distance (start, ball.transform.position);
-		Do ("Replay", "TouchToAddBall");
+		Do ("PauseGame", "Replay", "TouchToAddBall");
 		ball = game.playingBallList [0];
 		start = ball.transform.position;
 		Do ("wait 0.2");
@@ -84,7 +84,7 @@ public class CardTest : GameTest
 	[Fact]
 	public void RemoveAdsOnlyWhenPaid ()
 	{
-		Do ("ClickShowMenu", "ShowPanelRemoveAds");
+		Do ("PauseGame", "ClickShowMenu", "ShowPanelRemoveAds");
 		Assert.True (game.removeAdsObject.activeSelf);
 		Assert.False (game.menuEffect.gameObject.activeSelf);
 		Do ("ConfirmRemove");
@@ -105,7 +105,7 @@ public class CardTest : GameTest
 	[Fact]
 	public void RestorePurchasesAsksTheStore ()
 	{
-		Do ("RestorePurchase");
+		Do ("PauseGame", "ClickShowMenu", "RestorePurchase");
 		Assert.Contains ("queryInventorySucceededEvent: Inventory []", log.ToString ());
 	}
 }

@@ -1,6 +1,7 @@
 // Each test starts the game afresh, as the example does, and drives it with the example's commands.
 using System;
 using System.IO;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -39,10 +40,17 @@ public abstract class GameTest : IDisposable
 		Program.Start ();
 	}
 
+	// Each line as a player's: it presses only what is on the screen, and no script fails.
 	protected void Do (params string[] lines)
 	{
-		foreach (string line in lines)
+		StringBuilder said = log.GetStringBuilder ();
+		foreach (string line in lines) {
+			int from = said.Length;
 			Program.Do (line);
+			string output = said.ToString (from, said.Length - from);
+			Assert.DoesNotContain ("on screen", output);
+			Assert.DoesNotContain ("Exception", output);
+		}
 	}
 
 	protected static T Get<T> (object target, string field)

@@ -23,12 +23,11 @@ public class MenuTest : GameTest
 		Assert.Equal ("OFF", game.lbSound1.text);
 		Assert.Equal ("Button keo Slide OFF", game.sprSound2.spriteName);
 		Assert.Equal (0, PlayerPrefs.GetInt ("Sound", 1));
-		Do ("ClickShop");
-		Assert.False (game.soundSource.isPlaying);
 		Do ("ClickMusic");
+		Assert.False (game.soundSource.isPlaying);
 		Assert.Equal ("OFF", game.lbMusic1.text);
 		Assert.False (game.musicSource.isPlaying);
-		Do ("wait 1", "ClickSetting");
+		Do ("wait 1", "ClickShowMenu", "ClickSetting");
 		Assert.False (game.musicSource.isPlaying);
 		Assert.Equal ("OFF", game.lbMusic2.text);
 		Assert.Equal (new Vector3 (25, 0, 0), game.lbSound1.transform.localPosition);
@@ -45,7 +44,7 @@ public class MenuTest : GameTest
 		Start ();
 		foreach (AudioClip clip in game.musicClips)
 			clip.length = 1;
-		Do ("ClickMusic", "ClickMusic");
+		Do ("ClickSetting", "ClickMusic", "ClickMusic");
 		string[] played = new string[4];
 		for (int i = 0; i < played.Length; i++) {
 			played [i] = game.musicSource.clip.name;
@@ -67,6 +66,9 @@ public class MenuTest : GameTest
 		Assert.Equal (100, game.Coin);
 		Assert.True (Find ("Daily/Dialog/Day 1/Tick").activeSelf);
 		Assert.False (Scene.daily.collectButton.activeSelf);
+		Program.Do ("CollectPrize");
+		Assert.Contains ("no button on screen calls CollectPrize", log.ToString ());
+		Assert.Equal (100, game.Coin);
 		Do ("wait 1");
 		Assert.False (Scene.daily.dailyPanel.activeSelf);
 		Assert.True (Find ("Menu/Main").activeSelf);
@@ -104,7 +106,7 @@ public class MenuTest : GameTest
 	void Results (int count)
 	{
 		for (int i = 0; i < count; i++)
-			Do ("usePassLevelCard", "wait 5", "Replay");
+			Do ("usePassLevelCard", "wait 5", "ClickShowLevel", "level 0");
 	}
 
 	[Fact]
@@ -125,7 +127,7 @@ public class MenuTest : GameTest
 		Assert.Contains ("OpenURL: https://play.google.com/store/apps/details", log.ToString ());
 		Results (10);
 		Assert.False (game.ratePanel.activeSelf);
-		Do ("ClickMoreGames");
+		Do ("PauseGame", "ClickShowMenu", "ClickMoreGames");
 		Assert.Contains ("OpenURL: https://play.google.com/store/apps/dev", log.ToString ());
 	}
 

@@ -163,15 +163,18 @@ public class PlayTest : GameTest
 	public void MovingBetweenScreens ()
 	{
 		Win (0, 0);
-		Do ("wait 9", "Replay");
+		Do ("wait 9", "NextLevel");
 		Assert.Contains ("IronSource: interstitial shown", log.ToString ());
-		Assert.Equal ("Level 1 - Casual", game.lbCurrentLevel.text);
-		Assert.Empty (game.playingBallList);
-		Do ("TouchToAddBall", "TouchToAddBall", "wait 9", "NextLevel");
 		Assert.Equal ("Level 2 - Casual", game.lbCurrentLevel.text);
 		Do ("TouchToAddBall");
 		Ball ball = game.playingBallList [0];
-		Do ("ClickShowLevel");
+		Do ("PauseGame", "Replay");
+		Assert.True (ball == null);
+		Assert.Equal ("Level 2 - Casual", game.lbCurrentLevel.text);
+		Assert.Empty (game.playingBallList);
+		Do ("TouchToAddBall");
+		ball = game.playingBallList [0];
+		Do ("PauseGame", "ClickShowLevel");
 		Assert.True (ball == null);
 		Assert.True (Find ("Menu/Levels").activeInHierarchy);
 		Do ("key Escape");

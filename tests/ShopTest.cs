@@ -56,24 +56,24 @@ public class ShopTest : GameTest
 	[Fact]
 	public void RandomBallForCoinsIsOneNotYetOwned ()
 	{
-		PlayerPrefs.SetInt ("Coin", 4100);
-		PlayerPrefs.SetString ("UnlockedBall", "0:1:2:3:4:5:6:8:9:10:11");
+		PlayerPrefs.SetInt ("Coin", 2100);
+		PlayerPrefs.SetString ("UnlockedBall", "0:1:2:3:4:5:6:8:9:10");
 		Start ();
 		Do ("ClickShop", "UseCoinGetRandomBall");
-		Assert.Equal (2100, game.Coin);
+		Assert.Equal (100, game.Coin);
 		Assert.False (game.backButton.activeSelf);
 		Assert.False (game.groupBuy.activeSelf);
 		Do ("wait 8");
 		Assert.True (game.unlockDialog.activeSelf);
-		Assert.Equal ("You got Star", game.lbDescUnlock.text);
-		Assert.Equal ("Star", game.sprBall.spriteName);
-		Assert.Equal (7, game.UsingBall);
+		Assert.Contains (game.UsingBall, new[] { 7, 11 });
+		string name = game.ballItems [game.UsingBall].data.name;
+		Assert.Equal ("You got " + name, game.lbDescUnlock.text);
+		Assert.Equal (name, game.sprBall.spriteName);
 		Assert.True (game.backButton.activeSelf);
 		Do ("HideUnlockDialog", "UseCoinGetRandomBall", "wait 8");
 		Assert.Equal (100, game.Coin);
 		Assert.False (game.unlockDialog.activeSelf);
-		Do ("UseCoinGetRandomBall");
-		Assert.Equal (100, game.Coin);
+		Assert.Equal (11, game.UnlockedBall.Count);
 	}
 
 	[Fact]
@@ -95,10 +95,10 @@ public class ShopTest : GameTest
 	public void InterstitialsShowAtMostOncePerInterval ()
 	{
 		Start ();
-		Do ("ClickSetting", "ClickSetting");
+		Do ("ClickSetting", "ClickShowMenu", "ClickSetting");
 		Assert.Single (Interstitials ());
 		Engine.Run (GlobalVariable.timerad);
-		Do ("ClickSetting");
+		Do ("ClickShowMenu", "ClickSetting");
 		Assert.Equal (2, Interstitials ().Count);
 	}
 
