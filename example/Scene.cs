@@ -154,7 +154,7 @@ public static class Scene
 			MakeLevel (0, 2, new[] { 1, 0 }, Square (-1.5f, 1), Square (1.5f, 1)),
 			MakeLevel (0, 3, new[] { 0, 1, 2 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2)),
 			MakeLevel (0, 4, new[] { 2, 1, 0 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2)),
-			MakeLevel (0, 5, new[] { 1, 2, 0 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2)),
+			MakeLevel (0, 5, new[] { 1, 2, 0, 1 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2)),
 			MakeLevel (0, 6, new[] { 0, 1, 2, 3 }, Square (-1.5f, 1), Square (1.5f, 1), Square (-1.5f, -2), Square (1.5f, -2)),
 		});
 		Level bomb = MakeLevel (1, 0, new[] { 0, 1 }, Square (-1.5f, 1), Square (1.5f, 1), Square (0, -2));

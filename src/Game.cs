@@ -341,7 +341,8 @@ public class Game : MonoBehaviour
 
     /// <summary>
     /// Adds one ball per path until the level can take no more; a path id already used in this
-    /// loop is passed with a skip card instead of a second ball.
+    /// loop is passed with a skip card instead of a second ball, or passed without one where no
+    /// skip card can be spent.
     /// </summary>
     public void AddBallToInstantWin()
     {
@@ -350,9 +351,10 @@ public class Game : MonoBehaviour
         {
             if (passedids.Contains(currentLevel.pathids[currentLevel.CurrentPathOrderID]))
             {
-                // This goes through the skip limit and card count, so with no skip cards the shop
-                // panel opens instead of skipping.
-                useSkipBallCard();
+                // A skip card is spent where one is owned and the skip limit allows; otherwise the
+                // path is passed free, so the level still completes.
+                if (SkipBallCount > 0 && skipCount < currentLevel.PathIDSCount - 1) useSkipBallCard();
+                else AddBall(true, true);
             }
             else
             {
@@ -415,9 +417,9 @@ public class Game : MonoBehaviour
         PlayVictory();
         bool isHighScore = false;
         // The three-second countdown runs after the last ball is added, so it is subtracted to
-        // measure only play before it; an instant win skips the countdown yet still subtracts 3.
+        // measure only play before it; an instant win skips the countdown and subtracts nothing.
         // Example: start at 10.0, reach this line at 25.0, levelTime is 12.0.
-        levelTime = Time.time - timeStartLevel - 3;
+        levelTime = Time.time - timeStartLevel - (instantWin ? 0 : 3);
         // -1 is the stored value meaning no best time yet, so the first finish always counts as a
         // high score.
         if (currentLevel.LevelBestTime == -1 || levelTime < currentLevel.LevelBestTime)
@@ -1136,6 +1138,7 @@ public class Game : MonoBehaviour
     }
     void TakeScreenShot()
     {
+        if (screenshotTexture != null) Destroy(screenshotTexture);
         screenshotTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         StartCoroutine(applyScreenShoot());
 

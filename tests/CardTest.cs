@@ -29,6 +29,19 @@ public class CardTest : GameTest
 	}
 
 	[Fact]
+	public void PassLevelCardPassesARepeatedPathWithNoSkipCard ()
+	{
+		PlayerPrefs.SetInt ("SkipBallCount", 0);
+		PlayerPrefs.SetInt ("CurrentBestLevel", 5);
+		Do ("PauseGame", "ClickShowLevel", "level 5", "usePassLevelCard");
+		Assert.Equal ("GREAT!", game.lbDoneOrNot.text);
+		Assert.False (game.cardPanel.activeSelf);
+		Assert.Equal (3, game.playingBallList.FindAll (b => b != null).Count);
+		Do ("wait 5");
+		Assert.Equal (6, game.CasualBestLevel);
+	}
+
+	[Fact]
 	public void SkipCardSkipsAtMostAllPathsButOne ()
 	{
 		Do ("useSkipBallCard");
