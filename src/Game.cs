@@ -724,7 +724,7 @@ public class Game : MonoBehaviour
         scrviewLevel.ResetPosition();
         if (childToCenter != null)
         {
-            grdLevel.GetComponent<UICenterOnChild>().enabled = true; ;
+            grdLevel.GetComponent<UICenterOnChild>().enabled = true;
             grdLevel.GetComponent<UICenterOnChild>().CenterOn(childToCenter.transform);
         }
 
@@ -1220,7 +1220,7 @@ public class Game : MonoBehaviour
         {
             Vector3 a = new Vector3(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-100f, 100f));
             coins[j].transform.localPosition = a;
-            coins[j].@from = a;
+            coins[j].from = a;
             coins[j].to = new Vector3(Screen.width / 2, Screen.height / 2);
             coins[j].animationCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             coins[j].duration = UnityEngine.Random.Range(0.3f, 0.7f);
@@ -1229,7 +1229,7 @@ public class Game : MonoBehaviour
             coins[j].PlayForward();
         }
     }
-    #endregion;
+    #endregion
 
     #region data
     public int Coin

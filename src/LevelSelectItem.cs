@@ -50,7 +50,7 @@ public class LevelSelectItem : MonoBehaviour {
 			file = "advance";
 		}
 		this.iconMap.atlas = atlas;
-		this.iconMap.spriteName = file + string.Empty + (this.levelID+1).ToString();
+		this.iconMap.spriteName = file + (this.levelID+1).ToString();
 		this.iconMap.MakePixelPerfect ();
 		this.iconMap.transform.localScale = Vector3.one * 0.75f;
 	}
