@@ -675,32 +675,32 @@ public class Game : MonoBehaviour
         }
         childToCenter = null;
         playingChapter = id;
-        Level[] chapterList = null;
+        Level[] levelList = null;
         int bestlevel = 0;
 		UIAtlas tempatlas = null;
 		switch (id)
         {
             case 0:
-                chapterList = casualLevelList;
+                levelList = casualLevelList;
                 bestlevel = CasualBestLevel;
 				tempatlas = casualAtlas;
                 break;
             case 1:
-                chapterList = advancedLevelList;
+                levelList = advancedLevelList;
                 bestlevel = AdvancedBestLevel;
 				tempatlas = advanceAtlas;
                 break;
         }
         levelItems = new List<LevelSelectItem>();
-        for (int i = 0; i < chapterList.Length; i++)
+        for (int i = 0; i < levelList.Length; i++)
         {
             LevelSelectItem item = Instantiate(levelSelectPrefab, grdLevel.transform);
             // Levels up to and including the saved best level can be played; for example bestlevel
             // 3 unlocks levels 0 to 3.
-            bool available = chapterList[i].levelID <= bestlevel;
-			item.SetItem(available, this, playingChapter, tempatlas, chapterList[i].levelID);
+            bool available = levelList[i].levelID <= bestlevel;
+			item.SetItem(available, this, playingChapter, tempatlas, levelList[i].levelID);
             levelItems.Add(item);
-            if (chapterList[i].levelID == bestlevel)
+            if (levelList[i].levelID == bestlevel)
             {
                 // Only lists past level 5 scroll to the best level; shorter progress stays at the
                 // start.
