@@ -806,7 +806,7 @@ public class Game : MonoBehaviour
     }
     public void WatchVideoBall(int id)
     {
-        // This count lives on the BallData entry and is not stored in PlayerPrefs.
+        // The count is saved in PlayerPrefs under the ball's id, through BallData.VideoWatched.
         ballList[id].VideoWatched++;
         if (ballList[id].VideoWatched >= ballList[id].priceVideo)
         {
